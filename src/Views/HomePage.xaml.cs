@@ -134,23 +134,23 @@ namespace AlphabetAstrology.Views
                     // navigation, so the page push waits for the press animation to finish.
                     await a.ScaleTo(1.2, 100);
                     await a.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.A));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.A));
                     break;
                 case "2":
                      await b.ScaleTo(1.2, 100);
                     await b.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.B));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.B));
                     break;
                 case "3":
                      await c.ScaleTo(1.2, 100);
                     await c.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.C));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.C));
                     break;
                 case "4":
 
                      await d.ScaleTo(1.2, 100);
                     await d.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.D));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.D));
                     break;
                 case "5":
 
@@ -158,115 +158,115 @@ namespace AlphabetAstrology.Views
                      // capitals here.
                      await E.ScaleTo(1.2, 100);
                     await E.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.E));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.E));
                     break;
                 case "6":
 
                      await f.ScaleTo(1.2, 100);
                     await f.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.F));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.F));
                     break;
                 case "7":
 
                      await g.ScaleTo(1.2, 100);
                     await g.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.G));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.G));
                     break;
                 case "8":
 
                      await h.ScaleTo(1.2, 100);
                     await h.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.H));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.H));
                     break;
                 case "9":
                      await i.ScaleTo(1.2, 100);
                     await i.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.I));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.I));
                     break;
                 case "10":
                      await j.ScaleTo(1.2, 100);
                     await j.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.J));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.J));
                     break;
                 case "11":
                      await k.ScaleTo(1.2, 100);
                     await k.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.K));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.K));
                     break;
                 case "12":
                      await l.ScaleTo(1.2, 100);
                     await l.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.L));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.L));
                     break;
                 case "13":
                      await m.ScaleTo(1.2, 100);
                     await m.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.M));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.M));
                     break;
                 case "14":
                      await n.ScaleTo(1.2, 100);
                     await n.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.N));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.N));
                     break;
                 case "15":
                      await o.ScaleTo(1.2, 100);
                     await o.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.O));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.O));
                     break;
                 case "16":
                      await p.ScaleTo(1.2, 100);
                     await p.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.P));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.P));
                     break;
                 case "17":
                      await q.ScaleTo(1.2, 100);
                     await q.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.Q));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.Q));
                     break;
                 case "18":
                      await r.ScaleTo(1.2, 100);
                     await r.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.R));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.R));
                     break;
                 case "19":
                      await s.ScaleTo(1.2, 100);
                     await s.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.S));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.S));
                     break;
                 case "20":
                      await t.ScaleTo(1.2, 100);
                     await t.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.T));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.T));
                     break;
                 case "21":
                      await u.ScaleTo(1.2, 100);
                     await u.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.U));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.U));
                     break;
                 case "22":
                      await v.ScaleTo(1.2, 100);
                     await v.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.V));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.V));
                     break;
                 case "23":
                      await w.ScaleTo(1.2, 100);
                     await w.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.W));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.W));
                     break;
                 case "24":
                      await x.ScaleTo(1.2, 100);
                     await x.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.X));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.X));
                     break;
                 case "25":
                      await y.ScaleTo(1.2, 100);
                     await y.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.Y));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.Y));
                     break;
                 case "26":
                      await z.ScaleTo(1.2, 100);
                     await z.ScaleTo(1, 100, Easing.SpringOut);
-                    await Navigation.PushAsync(new Content(Content.LoadPageData.Z));
+                    await Navigation.PushAsync(new Content(Views.Content.LoadPageData.Z));
                     break;
             }
 
