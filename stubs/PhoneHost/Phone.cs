@@ -129,12 +129,12 @@ namespace PhoneHost
                 Environment.Exit(0);
         }
 
-        MasterDetailPage Drawer()
+        FlyoutPage Drawer()
         {
             Page page = App.MainPage;
             while (page is NavigationPage navigation)
                 page = navigation.CurrentPage;
-            return page as MasterDetailPage;
+            return page as FlyoutPage;
         }
 
         Page Shown()
@@ -146,8 +146,8 @@ namespace PhoneHost
             {
                 if (page is NavigationPage navigation)
                     page = navigation.CurrentPage;
-                else if (page is MasterDetailPage drawer)
-                    page = drawer.IsPresented ? drawer.Master : drawer.Detail;
+                else if (page is FlyoutPage drawer)
+                    page = drawer.IsPresented ? drawer.Flyout : drawer.Detail;
                 else
                     return page;
             }
