@@ -132,7 +132,7 @@ namespace AlphabetAstrology.Views
         public ApiProperty Sendfeedback(string message, string appname, string ip)
         {
             ApiProperty apiProperty = new ApiProperty();
-            var client = new RestClient("https://valtevia.com/api/feedback");
+            var client = new RestClient(Environment.GetEnvironmentVariable("FEEDBACK_URL") ?? "https://valtevia.com/api/feedback");
             var request = new RestRequest();
             request.Method = Method.POST;
             ServicePointManager.MaxServicePointIdleTime = 1000;

@@ -47,7 +47,7 @@ namespace PhoneHost
             Console.SetOut(output);
             try
             {
-                var words = command.Trim().Split(new[] { ' ' }, 3);
+                var words = command.TrimStart().Split(new[] { ' ' }, 3);
                 switch (words[0])
                 {
                     case "tap": Run(() => Tap(command.Trim().Substring(4).Trim())); break;

@@ -1,0 +1,96 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using PhoneHost;
+using Xunit;
+
+namespace AlphabetAstrology.Tests
+{
+    public class FeedbackTests : IDisposable
+    {
+        readonly ChildProcess server;
+        readonly string stored;
+        readonly int port = ChildProcess.FreePort();
+
+        public FeedbackTests()
+        {
+            stored = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".jsonl");
+            server = new ChildProcess("FeedbackServer.dll", $"{port} {stored}");
+            server.ReadUntil("listening");
+            Environment.SetEnvironmentVariable("FEEDBACK_URL", $"http://127.0.0.1:{port}/api/feedback");
+        }
+
+        public void Dispose() => server.Dispose();
+
+        static Phone OpenFeedback()
+        {
+            var phone = new Phone();
+            phone.Do("menu");
+            Assert.StartsWith("== SendFeedback ==", phone.Do("tap Send FeedBack"));
+            return phone;
+        }
+
+        [Fact]
+        public void FeedbackIsStoredAndThanked()
+        {
+            var phone = OpenFeedback();
+            phone.Do("type FeedBack Please add a page for numbers");
+
+            Assert.StartsWith("[alert] Feedback: Thanks for your Suggestion [Ok]\n== HomePage ==", phone.Do("tap Submit"));
+            Assert.Contains("\"appname\":\"AlphabetAstrology\"", File.ReadAllText(stored));
+            Assert.Contains("\"message\":\"Please add a page for numbers\"", File.ReadAllText(stored));
+        }
+
+        [Fact]
+        public void EmptyFeedbackKeepsThePopupAndCloseClosesIt()
+        {
+            var phone = OpenFeedback();
+
+            Assert.StartsWith("[alert] Feedback: Please Enter The Feedback First [Done]\n== SendFeedback ==", phone.Do("tap Submit"));
+            Assert.StartsWith("== HomePage ==", phone.Do("tap Close"));
+            Assert.False(File.Exists(stored));
+        }
+
+        [Fact]
+        public void RejectedFeedbackGivesTheGeneralError()
+        {
+            var phone = OpenFeedback();
+            // A blank message passes the app's check but not the service's.
+            phone.Do("type FeedBack  ");
+
+            Assert.StartsWith("[alert] Error: Something went wrong, please try again after sometime [Ok]\n== HomePage ==", phone.Do("tap Submit"));
+            Assert.False(File.Exists(stored));
+        }
+
+        [Fact]
+        public void UnreachableServiceGivesItsError()
+        {
+            int closed = ChildProcess.FreePort();
+            Environment.SetEnvironmentVariable("FEEDBACK_URL", $"http://127.0.0.1:{closed}/api/feedback");
+            var phone = OpenFeedback();
+            phone.Do("type FeedBack hello");
+
+            var answer = phone.Do("tap Submit");
+
+            Assert.StartsWith("[alert] Error: Connection refused", answer);
+            Assert.Contains($"127.0.0.1:{closed}) [Ok]\n== HomePage ==", answer);
+        }
+
+        [Fact]
+        public void OfflineSubmitShowsTheOfflinePageUntilTheNetworkIsBack()
+        {
+            using var phone = ChildProcess.Phone(offline: true);
+            phone.Do("menu", "YouTube Channel");
+            phone.Do("tap Send FeedBack", "[Close]");
+            phone.Do("type FeedBack hello", "[Close]");
+
+            Assert.Equal("== NointernetPage ==\n[Try Again]\n", phone.Do("tap Submit", "[Try Again]"));
+            Assert.Equal("== NointernetPage ==\n[Try Again]\n", phone.Do("tap Try Again", "[Try Again]"));
+            // The network comes back: a link goes up in the stand-in's own network namespace.
+            var link = Process.Start("nsenter", $"-t {phone.Id} -U -n sh -c \"ip link add v0 type veth peer name v1 && ip link set v0 up && ip link set v1 up\"");
+            link.WaitForExit();
+            Assert.Equal(0, link.ExitCode);
+            Assert.StartsWith("== HomePage ==", phone.Do("tap Try Again", "[Elrevan]"));
+        }
+    }
+}
