@@ -27,7 +27,7 @@ namespace AlphabetAstrology.Tests
             var drawer = phone.Do("menu").Split('\n');
             string[] entries = { "Home", "Rate Us", "Send FeedBack", "Other Apps", "Facebook Page", "Share Application", "Obralin Websites", "YouTube Channel" };
             Assert.Equal(entries, drawer.Where(entries.Contains));
-            phone.Do("back");
+            Assert.StartsWith("== HomePage ==", phone.Do("back"));
         }
 
         [Fact]
