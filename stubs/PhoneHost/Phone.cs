@@ -50,9 +50,9 @@ namespace PhoneHost
                 var words = command.TrimStart().Split(new[] { ' ' }, 3);
                 switch (words[0])
                 {
-                    case "tap": Run(() => Tap(command.Trim().Substring(4).Trim())); break;
-                    case "type": Run(() => ((InputView)Shown().FindByName(words[1])).Text = words.Length > 2 ? words[2] : ""); break;
-                    case "menu": Run(() => Drawer().IsPresented = true); break;
+                    case "tap" when words.Length > 1: Run(() => Tap(command.TrimStart().Substring(4).Trim())); break;
+                    case "type" when words.Length > 1: Run(() => Type(words[1], words.Length > 2 ? words[2] : "")); break;
+                    case "menu": Run(() => { if (Drawer() is FlyoutPage drawer) drawer.IsPresented = true; }); break;
                     case "back": Run(Back); break;
                     default: Console.WriteLine("commands: tap NAME, type NAME TEXT, menu, back"); break;
                 }
@@ -116,6 +116,14 @@ namespace PhoneHost
                 }
             }
             Console.WriteLine($"nothing named {name} on the screen");
+        }
+
+        void Type(string name, string text)
+        {
+            if (Shown().FindByName(name) is InputView input)
+                input.Text = text;
+            else
+                Console.WriteLine($"no editor named {name} on the screen");
         }
 
         /// <summary>A popup closes first, then the open drawer; else the app's pages handle it.</summary>
