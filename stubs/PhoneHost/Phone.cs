@@ -131,8 +131,8 @@ namespace PhoneHost
         {
             if (PopupNavigation.Instance.PopupStack.Count > 0)
                 PopupNavigation.Instance.PopAsync();
-            else if (Drawer()?.IsPresented == true)
-                Drawer().IsPresented = false;
+            else if (Drawer() is FlyoutPage drawer && drawer.IsPresented)
+                drawer.IsPresented = false;
             else if (!App.MainPage.SendBackButtonPressed())
                 Environment.Exit(0);
         }
