@@ -78,7 +78,7 @@ namespace PhoneHost
                     case Button button: line = $"[{button.Text}]"; break;
                     case ImageButton button: line = $"[{NameOf(button)}] {File(button.Source)}"; break;
                     case Image image: line = File(image.Source); break;
-                    case InputView input: line = $"{NameOf(input)}: {input.GetValue(InputView.TextProperty)}"; break;
+                    case InputView input: line = $"{NameOf(input)}: {input.Text}"; break;
                     default: line = null; break;
                 }
                 if (!string.IsNullOrEmpty(line))
