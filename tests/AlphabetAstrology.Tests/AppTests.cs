@@ -46,6 +46,8 @@ namespace AlphabetAstrology.Tests
 
                 Assert.StartsWith("== HomePage ==", phone.Do("back"));
             }
+            // The O reading holds no paragraph on the shape of P.
+            Assert.DoesNotContain("letter ‘P’", UserContent.O);
         }
     }
 }
