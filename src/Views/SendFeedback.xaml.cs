@@ -154,11 +154,18 @@ namespace AlphabetAstrology.Views
             }
 
             // The body is parsed only when RestSharp reports no transport error; a body that is
-            // not a JSON object or lacks "result" throws here rather than coming back as an
-            // ApiProperty.
-            var jsonResponse = (JObject)JsonConvert.DeserializeObject(response.Content);
-            // Value is static, so the last result is shared by every instance of this popup.
-            Value = jsonResponse["result"].Value<bool>();
+            // not a JSON object with a boolean "result", such as an HTTP error page, comes back
+            // as not posted with no error, which the popup shows as the generic failure.
+            try
+            {
+                var jsonResponse = (JObject)JsonConvert.DeserializeObject(response.Content);
+                // Value is static, so the last result is shared by every instance of this popup.
+                Value = jsonResponse["result"].Value<bool>();
+            }
+            catch (Exception)
+            {
+                return apiProperty;
+            }
             apiProperty.Posted = Value;
             apiProperty.Error = null;
 

@@ -62,6 +62,17 @@ namespace AlphabetAstrology.Tests
         }
 
         [Fact]
+        public void AnswerThatIsNotJsonGivesTheGeneralError()
+        {
+            // The stand-in answers any other path with 404 and no body.
+            Environment.SetEnvironmentVariable("FEEDBACK_URL", $"http://127.0.0.1:{port}/api/other");
+            var phone = OpenFeedback();
+            phone.Do("type FeedBack hello");
+
+            Assert.StartsWith("[alert] Error: Something went wrong, please try again after sometime [Ok]\n== HomePage ==", phone.Do("tap Submit"));
+        }
+
+        [Fact]
         public void UnreachableServiceGivesItsError()
         {
             int closed = ChildProcess.FreePort();
