@@ -76,16 +76,14 @@ namespace AlphabetAstrology.Views
                         {
                              // The counter is bumped and saved before the popup opens, so a back
                              // press that shows the prompt still counts toward the next one.
-                             var u = Count + 1;
-                            Application.Current.Properties["COUNTER"] = u;
+                            Application.Current.Properties["COUNTER"] = Count + 1;
                             await Application.Current.SavePropertiesAsync();
                             await PopupNavigation.Instance.PushAsync(new RatingUsPop(), true);
                            
                         }
                         else
                         {
-                             var u = Count + 1;
-                            Application.Current.Properties["COUNTER"] = u;
+                            Application.Current.Properties["COUNTER"] = Count + 1;
                             await Application.Current.SavePropertiesAsync();
                            // Killing the process ends the app without the normal shutdown path,
                            // which is why the counter is saved first.
@@ -100,8 +98,7 @@ namespace AlphabetAstrology.Views
                 {
                      // Same increment and save as the prompt branches, so every back press
                      // advances COUNTER by exactly one.
-                     var u = Count + 1;
-                    Application.Current.Properties["COUNTER"] = u;
+                    Application.Current.Properties["COUNTER"] = Count + 1;
                     await Application.Current.SavePropertiesAsync();
                     Process.GetCurrentProcess().Kill();
                 }
@@ -124,8 +121,8 @@ namespace AlphabetAstrology.Views
             // sits in a grid marked IsVisible="False", so the animation is not seen.
             ProgresBar();
 
-            ImageButton clciked = (ImageButton)sender;
-            Alphabet = clciked.ClassId;
+            ImageButton clicked = (ImageButton)sender;
+            Alphabet = clicked.ClassId;
             switch (Alphabet)
             {
                 case "1":
