@@ -38,7 +38,7 @@ namespace AlphabetAstrology.Views
 
             var obralinwebsite = new MasterPageItem() { id=7,Title = "Obralin Websites", Icon = "astroWebsite2.png" };
 
-            var yotube = new MasterPageItem() { id=8,Title = "YouTube Channel", Icon = "Yotube2.png" };
+            var youTube = new MasterPageItem() { id=8,Title = "YouTube Channel", Icon = "Yotube2.png" };
 
             menuList.Add(home);
             menuList.Add(rateUs);
@@ -47,14 +47,14 @@ namespace AlphabetAstrology.Views
             menuList.Add(fbPage);
             menuList.Add(shareApp);
             menuList.Add(obralinwebsite);
-            menuList.Add(yotube);
+            menuList.Add(youTube);
 
             // The ListView shows entries in list order; reordering the Add calls changes the menu
             // without changing what each tap does, since taps dispatch on id.
             navigationDrawerList.ItemsSource = menuList;
             // The detail starts on HomePage wrapped in a NavigationPage so pushed pages get a
             // navigation stack; case 1 rebuilds the same pair, dropping any pages pushed since.
-            Detail = new NavigationPage((Page)Activator.CreateInstance(typeof(HomePage)));
+            Detail = new NavigationPage(new HomePage());
         }
 
         async void Handle_ItemTapped(object sender, ItemTappedEventArgs e)
@@ -66,7 +66,7 @@ namespace AlphabetAstrology.Views
             switch (item_id)
             {
                 case 1:
-                    Detail = new NavigationPage((Page)Activator.CreateInstance(typeof(HomePage))); //Our Default Home Page
+                    Detail = new NavigationPage(new HomePage()); //Our Default Home Page
                     break;
 
                 case 2:
