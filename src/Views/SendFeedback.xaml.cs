@@ -22,7 +22,7 @@ namespace AlphabetAstrology.Views
             InitializeComponent();
             FeedBackGrid.IsVisible = true;
             Heading.IsVisible = true;
-            main2.IsVisible = true;
+            Buttons.IsVisible = true;
 
         }
 
@@ -31,8 +31,6 @@ namespace AlphabetAstrology.Views
             // Returns null for empty or null text, which the caller treats as the generic failure.
             if (!(string.IsNullOrEmpty(FeedBack.Text)))
             {
-                ApiProperty apiProperty = new ApiProperty();
-
                 // Stops a background tap from dismissing the popup while the send is in progress.
                 feedback.CloseWhenBackgroundIsClicked = false;
                 string strFeedback = FeedBack.Text;
@@ -58,32 +56,32 @@ namespace AlphabetAstrology.Views
                 {
                     if (!string.IsNullOrEmpty(FeedBack.Text))
                     {
-                        ApiProperty aa = new ApiProperty();
+                        ApiProperty apiProperty;
                         // Runs before load so IpAddress is filled; if no address resolves,
                         // IpAddress keeps its previous value, which may be null.
                         GetLocalIpAddress();
 
                         // The form is hidden before the blocking send and only the alert is shown
                         // afterwards; every path except empty text closes the popup.
-                        main2.IsVisible = false;
+                        Buttons.IsVisible = false;
                         Heading.IsVisible = false;
                         SubHeading.Text = null;
                         FeedBackGrid.IsVisible = false;
-                        aa = load();
+                        apiProperty = load();
 
-                        if (aa != null)
+                        if (apiProperty != null)
                         {
                             // Posted with no error means success; not posted with an error shows
                             // the service's message; any other mix, such as a rejected post with
                             // no error text, falls to the generic message.
-                            if (aa.Posted && string.IsNullOrEmpty(aa.Error))
+                            if (apiProperty.Posted && string.IsNullOrEmpty(apiProperty.Error))
                             {
                                 await DisplayAlert("Feedback", "Thanks for your Suggestion", "Ok");
                                 await PopupNavigation.Instance.PopAsync(true);
                             }
-                            else if (!aa.Posted && !string.IsNullOrEmpty(aa.Error))
+                            else if (!apiProperty.Posted && !string.IsNullOrEmpty(apiProperty.Error))
                             {
-                                await DisplayAlert("Error", aa.Error, "Ok");
+                                await DisplayAlert("Error", apiProperty.Error, "Ok");
                                 await PopupNavigation.Instance.PopAsync(true);
                             }
                             else
@@ -118,7 +116,6 @@ namespace AlphabetAstrology.Views
         public void GetLocalIpAddress()
         {
 
-            var host = Dns.GetHostEntry(Dns.GetHostName());
             var ipAddress = Dns.GetHostAddresses(Dns.GetHostName()).FirstOrDefault();
             if (ipAddress != null)
             {
